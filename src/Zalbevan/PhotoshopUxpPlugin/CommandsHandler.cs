@@ -303,7 +303,7 @@ namespace Zalbevan.PhotoshopUxpPlugin
                     break;
                 default:
                     // Any unlisted name starting with "Blend" is forwarded as a single argument of
-                    // minusXCommand. Any other unknown name is only traced, and nothing is sent.
+                    // minusXCommand. Any other name is sent to the editor under its own name.
                     if (commandName.StartsWith("Blend"))
                     {
                         command.Name = "minusXCommand";
@@ -311,8 +311,8 @@ namespace Zalbevan.PhotoshopUxpPlugin
                         break;
                     }
 
-                    Tracer.Trace("Xcrossbar.RunCommand: Unknown command=" + commandName);
-                    return;
+                    command.Args = new[] { parameter };
+                    break;
             }
 
             this._communicationService.SendUxpCommand(command);
@@ -473,9 +473,9 @@ namespace Zalbevan.PhotoshopUxpPlugin
                     command.Args = new[] { true.ToString() };
                     break;
                 default:
-                    // Unknown adjustment names are traced and dropped, and nothing is sent.
-                    Tracer.Trace("Xcrossbar.ApplyAdjustment: Unknown command=" + adjustmentName);
-                    return;
+                    // Any other name is sent to the editor under its own name, with the diff.
+                    command.Args = new[] { parameter };
+                    break;
             }
 
             this._communicationService.SendUxpCommand(command);
@@ -483,12 +483,12 @@ namespace Zalbevan.PhotoshopUxpPlugin
 
         /// <summary>
         /// Loads the editor's shortcut list and builds the selectable parameter lists from it.
-        /// Nothing happens unless the editor reports Ready. The shortcut lookups in RunCommand and
+        /// Nothing happens unless the editor is running. The shortcut lookups in RunCommand and
         /// ApplyAdjustment read the arrays set here.
         /// </summary>
         public void ReadShortcuts()
         {
-            if (this._photoshopApplication.GetApplicationStatus() != PluginApplicationStatus.Ready)
+            if (this._photoshopApplication.GetApplicationStatus() != ClientApplicationStatus.Running)
             {
                 return;
             }

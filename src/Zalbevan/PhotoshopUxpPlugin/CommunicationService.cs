@@ -124,10 +124,10 @@ namespace Zalbevan.PhotoshopUxpPlugin
 
             #region Public methods
 
-            public bool Connected => this.ConnectionState == WebSocketState.Open;
+            public bool Connected => this.State == WebSocketState.Open;
             public void SendString(string message) => this.Send(message);
 
-            public new void Close() => base.Close();
+            public new void Close() => this.Context.WebSocket.Close();
 
             protected override void OnOpen()
             {

@@ -321,7 +321,7 @@ namespace Zalbevan.PhotoshopUxpPlugin
                     case "red":
                         channelName = "Red";
                         break;
-                    case "grain":
+                    case "green":
                         channelName = "Green";
                         break;
                     case "blue":
@@ -352,7 +352,8 @@ namespace Zalbevan.PhotoshopUxpPlugin
         }
 
         /// <summary>
-        /// Splits a key of the form "hasParameter\0{parameter}\0{command}" on the NUL separator.
+        /// Splits a key of the form "hasParameter\0{parameter}\0{command}" or
+        /// "hasParameter\0{command}" on the NUL separator.
         /// For example, "hasParameter\01\0set/curves/point/#" yields command "set/curves/point/#"
         /// and parameter "1". Curve point keys carry a compound parameter such as "0,2", meaning
         /// channel 0 and point 2.
@@ -364,8 +365,8 @@ namespace Zalbevan.PhotoshopUxpPlugin
             if (actionParameter.StartsWith(hasParameter))
             {
                 var parts = actionParameter.Split('\0');
-                parameter = parts[1];
-                actionParameter = parts[2];
+                parameter = parts.Length > 2 ? parts[1] : String.Empty;
+                actionParameter = parts[^1];
             }
             return (actionParameter, parameter);
         }

@@ -103,11 +103,11 @@ namespace Zalbevan.PhotoshopUxpPlugin
 
                 switch (commandName)
                 {
-                    // These two commands always ignore the incoming parameter and pass an empty
-                    // string.
+                    // These two commands run the command named by their parameter, with an empty
+                    // parameter of its own.
                     case "InvokeCommand":
                     case "RunShortcut":
-                        this.commandsHandler.RunCommand(commandName, string.Empty);
+                        this.commandsHandler.RunCommand(parameter, string.Empty);
                         break;
                     default:
                         this.commandsHandler.RunCommand(commandName, parameter);
@@ -493,13 +493,12 @@ namespace Zalbevan.PhotoshopUxpPlugin
                 }
                 else
                 {
-                    var actionName = pair[0];
+                    // The action name is "invoke" plus the entry's name, so "copy|Copy" becomes
+                    // "invokecopy".
+                    var actionName = "invoke" + pair[0];
                     var actionTitle = pair[1];
-                    // The group test uses pair[0] before the "invoke" prefix is added. The action
-                    // name is "invoke" plus the whole entry, pipe included, so "copy|Copy" becomes
-                    // "invokecopy|Copy".
                     var actionGroupName = (actionName == "invokeSelect") ? "Select" : "Edit";
-                    actions.Add(new PluginAction(true, "invoke" + actionFromResource, this.Localization.GetString(actionTitle), "", this.Localization.GetString(actionGroupName), false, false));
+                    actions.Add(new PluginAction(true, actionName, this.Localization.GetString(actionTitle), "", this.Localization.GetString(actionGroupName), false, false));
                 }
             }
 
