@@ -18,7 +18,7 @@ namespace Zalbevan.PhotoshopUxpPlugin
         public Debounce(Action<String> action)
         {
             this._action = action;
-            this._timer = new Timer(_ => this._action(this._argument));
+            this._timer = new Timer(_ => this.Run());
         }
 
         public void EnqueueRunAction(String argument)
@@ -28,5 +28,20 @@ namespace Zalbevan.PhotoshopUxpPlugin
         }
 
         public void CancelRunAction() => this._timer.Change(Timeout.Infinite, Timeout.Infinite);
+
+        /// <summary>
+        /// The action runs on a timer thread, where nothing else could catch its failure.
+        /// </summary>
+        private void Run()
+        {
+            try
+            {
+                this._action(this._argument);
+            }
+            catch (Exception e)
+            {
+                Tracer.Error(e, "Debounced action failed");
+            }
+        }
     }
 }
