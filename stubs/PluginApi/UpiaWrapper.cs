@@ -1,5 +1,8 @@
 // Stand-in for the editor's plug-in installer agent, which the host's API calls: it is not to be had here.
-// Installing records the package in the agent's folder under its file name; uninstalling removes the package of that id.
+// Installing records the package in the agent's folder under the id in its manifest.json; uninstalling removes the package of that id.
+using System.IO.Compression;
+using Newtonsoft.Json.Linq;
+
 namespace Zalbevan
 {
     public static class UpiaWrapper
@@ -15,8 +18,15 @@ namespace Zalbevan
                 return false;
             }
 
+            String pluginId;
+            using (var package = ZipFile.OpenRead(packagePath))
+            using (var manifest = new StreamReader(package.GetEntry("manifest.json").Open()))
+            {
+                pluginId = (String)JObject.Parse(manifest.ReadToEnd())["id"];
+            }
+
             Directory.CreateDirectory(InstalledDirectory);
-            File.Copy(packagePath, Path.Combine(InstalledDirectory, Path.GetFileName(packagePath)), true);
+            File.Copy(packagePath, Path.Combine(InstalledDirectory, pluginId + ".ccx"), true);
             result = 0;
             return true;
         }

@@ -168,7 +168,11 @@ public class JobTests
 
         session.SendLayer("{\"layerKind\":3}");
         Assert.Equal(14, session.DisplayNames<LayerPropertiesDynamicFolder>("encoder rotate").Count);
-        Assert.Equal(14, session.Item<LayerPropertiesDynamicFolder>().GetHostActions().Count(a => a.Kind == "encoder press"));
+        Assert.Equal(14, session.DisplayNames<LayerPropertiesDynamicFolder>("encoder press").Count);
+        session.Press<LayerPropertiesDynamicFolder>("encoder press", "100% Opacity");
+        session.Expect("opacity", "100");
+        session.Press<LayerPropertiesDynamicFolder>("encoder press", "Hide");
+        session.Expect("#kind=1&visibile=true", "");
         session.Press<LayerPropertiesDynamicFolder>("button", "Rasterize Text");
         session.Expect("#kind=6&rasterize=true", "");
         session.Press<LayerPropertiesDynamicFolder>("button", "Decrease Opacity");
@@ -254,9 +258,13 @@ public class JobTests
         {
             Assert.True(session.Plugin.Install());
             Assert.True(File.Exists(package));
-            Assert.True(File.Exists(Path.Combine(UpiaWrapper.InstalledDirectory, "PhotoshopPluginLPC.ccx")));
+            var installed = Path.Combine(UpiaWrapper.InstalledDirectory, "PLUGIN_ID.ccx");
+            Assert.True(File.Exists(installed));
+            var before = session.Output.Length;
             Assert.True(session.Plugin.Uninstall());
             Assert.False(File.Exists(package));
+            Assert.False(File.Exists(installed));
+            Assert.DoesNotContain("Unable", session.Output.Substring(before));
         }
 
         using (var session = new Session(editorRunning: false, installed: false))

@@ -104,7 +104,7 @@ namespace Zalbevan.PhotoshopUxpPlugin
             this.rotateActionNames.Clear();
             foreach(var vpair in this.adjustments)
             {
-                this.pressactionNames.Add(this.CreateCommandName(HasParameter + vpair.Key));
+                this.pressactionNames.Add(this.CreateAdjustmentName(vpair.Key));
                 this.rotateActionNames.Add(this.CreateAdjustmentName(vpair.Key));
             }
 
