@@ -58,10 +58,11 @@ while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
 
                 break;
             case "page":
+                var page = Item(words[1]);
                 var number = 0;
-                foreach (var (kind, name) in Item(words[1]).GetHostActions().ToList())
+                foreach (var (kind, name) in page.GetHostActions().ToList())
                 {
-                    Console.WriteLine($"[host] {++number}. [{kind}] {Describe(Item(words[1]), name)}");
+                    Console.WriteLine($"[host] {++number}. [{kind}] {Describe(page, name)}");
                 }
 
                 break;

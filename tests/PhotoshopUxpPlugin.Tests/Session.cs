@@ -161,11 +161,17 @@ public sealed class Session : IDisposable
 
     public PluginDynamicItem Item<T>() => this.Plugin.DynamicItems.OfType<T>().Cast<PluginDynamicItem>().Single();
 
-    public List<String> DisplayNames<T>(String kind) =>
-        this.Item<T>().GetHostActions().Where(a => a.Kind == kind).Select(a => this.Item<T>().GetDisplayName(a.Name)).ToList();
+    public List<String> DisplayNames<T>(String kind)
+    {
+        var item = this.Item<T>();
+        return item.GetHostActions().Where(a => a.Kind == kind).Select(a => item.GetDisplayName(a.Name)).ToList();
+    }
 
-    public String Action<T>(String kind, String displayName) =>
-        this.Item<T>().GetHostActions().First(a => a.Kind == kind && this.Item<T>().GetDisplayName(a.Name) == displayName).Name;
+    public String Action<T>(String kind, String displayName)
+    {
+        var item = this.Item<T>();
+        return item.GetHostActions().First(a => a.Kind == kind && item.GetDisplayName(a.Name) == displayName).Name;
+    }
 
     public void Press<T>(String kind, String displayName) => this.Item<T>().Press(this.Action<T>(kind, displayName));
 
