@@ -107,6 +107,14 @@ public class JobTests
     [Fact]
     public void Job07_ShortcutFilesFillTheListsAndPressTheirKeys()
     {
+        using (var unread = new Session(editorRunning: false))
+        {
+            // No shortcut has been read yet: a shortcut button or dial presses nothing.
+            unread.Plugin.RunCommand("AdjRowSize", "QuickMask");
+            unread.Plugin.ApplyAdjustment("AdjRowSize", "QuickMask", 1);
+            Assert.Empty(unread.Application.SentKeys);
+        }
+
         Directory.CreateDirectory(Session.SettingsDirectory);
         File.WriteAllLines(Path.Combine(Session.SettingsDirectory, "assign1.txt"), new[]
         {

@@ -8,8 +8,8 @@ namespace Zalbevan.PhotoshopUxpPlugin
         private readonly PhotoshopShortcutReader _photoshopShortcutReader;
         private readonly CommunicationService _communicationService;
         private readonly PhotoshopApplication _photoshopApplication;
-        private PluginAction[] _shortcutCommands;
-        private PluginAction[] _shortcutAdjustments;
+        private PluginAction[] _shortcutCommands = new PluginAction[0];
+        private PluginAction[] _shortcutAdjustments = new PluginAction[0];
         private PluginActionParameter[] _shortcutCommandParameters;
 
         public PluginActionParameter[] ShortcutCommandParameters
