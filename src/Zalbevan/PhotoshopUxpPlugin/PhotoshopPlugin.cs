@@ -480,12 +480,12 @@ namespace Zalbevan.PhotoshopUxpPlugin
             // Expected text is "name|title,name|title". Splitting keeps empty entries, so an empty
             // string or a trailing comma gives an entry without a single pipe, which is logged and
             // skipped.
-            var actionsFromResource = actionsText.Split((Char)',', StringSplitOptions.None);
+            var actionsFromResource = actionsText.Split(',', StringSplitOptions.None);
             var actions = new List<PluginAction>();
 
             foreach (var actionFromResource in actionsFromResource)
             {
-                var pair = actionFromResource.Split((Char)'|', StringSplitOptions.None);
+                var pair = actionFromResource.Split('|', StringSplitOptions.None);
 
                 if (pair.Length != 2)
                 {
@@ -558,8 +558,6 @@ namespace Zalbevan.PhotoshopUxpPlugin
         /// </summary>
         private static List<String> Paths()
         {
-            const String socketFileName = "socket_uxp.port";
-
             var paths = new List<string>();
 
             var folderRoot = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Adobe", "UXP", "PluginsStorage");
@@ -576,20 +574,20 @@ namespace Zalbevan.PhotoshopUxpPlugin
 
                 foreach (var pluginSubFolder in new DirectoryInfo(pluginFolder).GetDirectories())
                 {
-                    var paths2 = new String[]
+                    var internalPaths = new String[]
                     {
                         "logs",
                         "UXP_Release_NewBins",
                         "UXP_PS_Zalbevan_WIN_3.2.1.5",
                     };
 
-                    foreach (var internalPath in paths2)
+                    foreach (var internalPath in internalPaths)
                     {
                         var sourceFolder = Path.Combine(pluginSubFolder.FullName, internalPath, "temp-photoshop", "Plugins");
 
                         IoHelpers.EnsureDirectoryExists(sourceFolder);
 
-                        paths.Add(Path.Combine(sourceFolder, socketFileName));
+                        paths.Add(Path.Combine(sourceFolder, SocketPortFileName));
                     }
                 }
             }
