@@ -9,6 +9,6 @@ namespace Zalbevan.PhotoshopUxpPlugin
     {
         public Double? Value { get; set; }
 
-        public String Value2 { get; set; }
+        public String Text { get; set; }
     }
 }

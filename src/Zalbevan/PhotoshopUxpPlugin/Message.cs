@@ -359,7 +359,7 @@ namespace Zalbevan.PhotoshopUxpPlugin
     {
         private string _name;
         private double[] _incrementValues;
-        private string[] _params;
+        private string[] _args;
 
         [JsonProperty("name")]
         public string Name
@@ -375,14 +375,11 @@ namespace Zalbevan.PhotoshopUxpPlugin
             set { this._incrementValues = value; }
         }
 
-        /// <summary>
-        /// Serialized under "args" even though the backing field is named _params.
-        /// </summary>
         [JsonProperty("args")]
         public string[] Args
         {
-            get { return this._params; }
-            set { this._params = value; }
+            get { return this._args; }
+            set { this._args = value; }
         }
     }
 

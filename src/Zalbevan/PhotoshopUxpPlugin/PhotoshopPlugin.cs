@@ -148,7 +148,7 @@ namespace Zalbevan.PhotoshopUxpPlugin
                 // Adjustment values are only updated, if they're found in the dictionary.
                 // If they're not found, then we have to request the value.
                 if (!this.adjustmentValues.TryGetValueSafe(actionName, out var actionValue)
-                    || (!actionValue.Value.HasValue && actionValue.Value2.IsNullOrEmpty()))
+                    || (!actionValue.Value.HasValue && actionValue.Text.IsNullOrEmpty()))
                 {
 
 
@@ -170,11 +170,11 @@ namespace Zalbevan.PhotoshopUxpPlugin
                 // Some adjustment values are shown as translated text
                 if (this.IsLocalizedAdjustment(actionName))
                 {
-                    adjustmentValueString = this.TranslateAdjustmentValue(actionValue.Value2);
+                    adjustmentValueString = this.TranslateAdjustmentValue(actionValue.Text);
                 }
                 else
                 {
-                    adjustmentValueString = actionValue.Value2;
+                    adjustmentValueString = actionValue.Text;
                 }
 
                 return true;
@@ -329,13 +329,13 @@ namespace Zalbevan.PhotoshopUxpPlugin
 
                     AdjustmentValue adjustmentValue = JsonConvert.DeserializeObject<AdjustmentValue>(message.Payload);
 
-                    // Only non-null values are cached. Value2 keeps the raw text for display.
+                    // Only non-null values are cached. Text keeps the raw text for display.
                     // Value is parsed with the invariant culture, so "12.5" becomes 12.5 whatever
                     // the system locale is.
                     if(adjustmentValue.Value != null)
                     {
                         AdjustmentValue2 cachedValue = new AdjustmentValue2();
-                        cachedValue.Value2 = adjustmentValue.Value;
+                        cachedValue.Text = adjustmentValue.Value;
                         try
                         {
                             cachedValue.Value = Convert.ToDouble(adjustmentValue.Value, CultureInfo.InvariantCulture);
