@@ -523,25 +523,25 @@ namespace Zalbevan.PhotoshopUxpPlugin
         /// two axis values. Any other name sends a single-value command with the raw diff. A name
         /// starting with "Adj" picks the shift variant, otherwise the alt variant.
         /// </summary>
-        private void ApplyOpacity(string a, int b)
+        private void ApplyOpacity(string parameter, int diff)
         {
-            var isGroup = !a.EndsWith("All");
-            var isUp = a.StartsWith("Adj");
-            if (isGroup)
+            var isSingleValue = !parameter.EndsWith("All");
+            var isShift = parameter.StartsWith("Adj");
+            if (isSingleValue)
             {
-                this._communicationService.SendUxpCommand(new UxpCommand { Name = isUp ? "shiftMinusCommand" : "altMinusCommand", IncrementValues = new double[] { b } });
+                this._communicationService.SendUxpCommand(new UxpCommand { Name = isShift ? "shiftMinusCommand" : "altMinusCommand", IncrementValues = new double[] { diff } });
                 return;
             }
 
-            // b here packs two signed 16-bit deltas, low half first. Each step is a quarter unit:
-            // b = 0x0002FFFC gives ix = -4 and iy = 2, so x = -1.0 and y = 0.5.
-            DecomposeInt16(b, out var ix, out var iy);
+            // diff here packs two signed 16-bit deltas, low half first. Each step is a quarter
+            // unit: diff = 0x0002FFFC gives ix = -4 and iy = 2, so x = -1.0 and y = 0.5.
+            DecomposeInt16(diff, out var ix, out var iy);
             var x = ix * 0.25;
             var y = iy * 0.25;
             Tracer.Trace($"Photoshop: Apply Opacity x: {x}, y: {y}");
             // The leading 0 keeps the values in the order the bridge reads them: slot 0, then x,
             // then y.
-            this._communicationService.SendUxpCommand(new UxpCommand { Name = isUp ? "shiftCommand" : "altCommand", IncrementValues = new double[] { 0, x, y } });
+            this._communicationService.SendUxpCommand(new UxpCommand { Name = isShift ? "shiftCommand" : "altCommand", IncrementValues = new double[] { 0, x, y } });
         }
 
         /// <summary>
