@@ -252,14 +252,12 @@ namespace Zalbevan.PhotoshopUxpPlugin
             };
             for (Int32 i = 0; i < info.ColorsCount; i++)
             {
-                var capture = $"{hasParameter}\0{i}\0";
-                result.Add(capture + "set/gradient/colors/#", $"Set Solid Gradient Color Stop {i + 1} color");
+                result.Add($"{hasParameter}\0{i}\0set/gradient/colors/#", $"Set Solid Gradient Color Stop {i + 1} color");
             }
 
             for (Int32 i = 0; i < info.TransparencyCount; i++)
             {
-                var capture = $"{hasParameter}\0{i}\0";
-                result.Add(capture + "set/gradient/transparency/opacity/#", $"Set Transparency Stop {i + 1} opacity");
+                result.Add($"{hasParameter}\0{i}\0set/gradient/transparency/opacity/#", $"Set Transparency Stop {i + 1} opacity");
             }
 
             return result;
@@ -341,8 +339,7 @@ namespace Zalbevan.PhotoshopUxpPlugin
                 // example, 4 points give j = 1 and 2, labeled CP2 and CP3.
                 for (Int32 j = 1; j < channel.Curves.Length - 1; j++)
                 {
-                    var capture = $"{hasParameter}\0{i},{j}\0";
-                    cpCommands.Add(capture + "set/curves/editPoint/#", $"{channelName}: edit CP{j + 1}");
+                    cpCommands.Add($"{hasParameter}\0{i},{j}\0set/curves/editPoint/#", $"{channelName}: edit CP{j + 1}");
                 }
             }
 
@@ -358,7 +355,7 @@ namespace Zalbevan.PhotoshopUxpPlugin
         /// and parameter "1". Curve point keys carry a compound parameter such as "0,2", meaning
         /// channel 0 and point 2.
         /// </summary>
-        private static (String actionParameter, String parameter) GetCommandAndParameter(String actionParameter)
+        private static (String command, String parameter) GetCommandAndParameter(String actionParameter)
         {
             // Unmarked keys keep the whole string as the command and return an empty parameter.
             var parameter = String.Empty;
