@@ -10,7 +10,7 @@ namespace Zalbevan.PhotoshopUxpPlugin
         private const String ResetEncoder = "resetEncoder";
 
         private static readonly Object LockObject = new Object();
-        private readonly List<String> pressactionNames;
+        private readonly List<String> pressActionNames;
         private readonly List<String> rotateActionNames;
         private List<String> buttonActionNames;
         private Dictionary<String, String> adjustments;
@@ -22,7 +22,7 @@ namespace Zalbevan.PhotoshopUxpPlugin
             this.GroupName = "Layers";
 
             this.buttonActionNames = new List<String>();
-            this.pressactionNames = new List<String>();
+            this.pressActionNames = new List<String>();
             this.rotateActionNames = new List<String>();
 
             this.adjustments = new Dictionary<String, String>();
@@ -41,7 +41,7 @@ namespace Zalbevan.PhotoshopUxpPlugin
             return base.Unload();
         }
 
-        public override IEnumerable<String> GetEncoderPressActionNames(DeviceType _) => this.pressactionNames;
+        public override IEnumerable<String> GetEncoderPressActionNames(DeviceType _) => this.pressActionNames;
 
         public override IEnumerable<String> GetEncoderRotateActionNames(DeviceType _) => this.rotateActionNames;
 
@@ -89,23 +89,23 @@ namespace Zalbevan.PhotoshopUxpPlugin
         {
             lock(LockObject)
             {
-                this.ActiveLayerChanged(layerInfo);
+                this.EncoderActiveLayerChanged(layerInfo);
                 this.ButtonActiveLayerChanged(layerInfo);
             }
         }
 
-        private void ActiveLayerChanged(LayerInfo layerInfo)
+        private void EncoderActiveLayerChanged(LayerInfo layerInfo)
         {
-            var activeLayer = GetActiveLayerMap(layerInfo);
-            if(PsHelpers.DictionaryEqual(activeLayer, this.adjustments))
+            var encoderLayer = GetEncoderLayerMap(layerInfo);
+            if(PsHelpers.DictionaryEqual(encoderLayer, this.adjustments))
                 return;
-            this.adjustments = activeLayer;
-            this.pressactionNames.Clear();
+            this.adjustments = encoderLayer;
+            this.pressActionNames.Clear();
             this.rotateActionNames.Clear();
-            foreach(var vpair in this.adjustments)
+            foreach(var pair in this.adjustments)
             {
-                this.pressactionNames.Add(this.CreateAdjustmentName(vpair.Key));
-                this.rotateActionNames.Add(this.CreateAdjustmentName(vpair.Key));
+                this.pressActionNames.Add(this.CreateAdjustmentName(pair.Key));
+                this.rotateActionNames.Add(this.CreateAdjustmentName(pair.Key));
             }
 
             this.EncoderActionNamesChanged();
@@ -117,7 +117,7 @@ namespace Zalbevan.PhotoshopUxpPlugin
             if(PsHelpers.DictionaryEqual(buttonLayer, this.buttons))
                 return;
             this.buttons = buttonLayer;
-            this.buttonActionNames = this.buttons.Select(this.GetButtonActionNames).ToList();
+            this.buttonActionNames = this.buttons.Select(this.GetButtonActionName).ToList();
             this.ButtonActionNamesChanged();
         }
 
@@ -211,7 +211,7 @@ namespace Zalbevan.PhotoshopUxpPlugin
             {
                 case "Curves":
                     if(!String.IsNullOrEmpty(adjustment.Details))
-                        return CurvesAdjustmentDetails(JsonHelpers.DeserializeObject<CurvesAdjustmentDetails[]>(adjustment.Details));
+                        return CurvesButtons(JsonHelpers.DeserializeObject<CurvesAdjustmentDetails[]>(adjustment.Details));
                     return new Dictionary<String, String>
                     {
                         { "#kind=2&curves=auto", "Auto Curves" }
@@ -257,23 +257,23 @@ namespace Zalbevan.PhotoshopUxpPlugin
             }
         }
 
-        private static Dictionary<String, String> GetActiveLayerMap(LayerInfo layerInfo)
+        private static Dictionary<String, String> GetEncoderLayerMap(LayerInfo layerInfo)
         {
-            var buttonMap = new Dictionary<String, String>();
+            var encoderMap = new Dictionary<String, String>();
             if(layerInfo == null)
-                return buttonMap;
+                return encoderMap;
 
             switch(layerInfo.LayerKind)
             {
                 case LayerKind.Pixel:
-                    buttonMap.AddRange(PixellLayerAdjModes());
+                    encoderMap.AddRange(PixelLayerAdjModes());
                     break;
                 case LayerKind.Adjustment:
-                    buttonMap.AddRange(AdjustmentLayerAdjustment(layerInfo.Adjustment));
+                    encoderMap.AddRange(AdjustmentLayerAdjustment(layerInfo.Adjustment));
                     break;
                 case LayerKind.Text:
-                    buttonMap.AddRange(PixellLayerAdjModes());
-                    buttonMap.AddRange(new Dictionary<String, String>
+                    encoderMap.AddRange(PixelLayerAdjModes());
+                    encoderMap.AddRange(new Dictionary<String, String>
                     {
                         { "#kind=6&visible=true", "Hide" },
                         { "#kind=6&visible=false", "Show" },
@@ -287,8 +287,8 @@ namespace Zalbevan.PhotoshopUxpPlugin
 
                     break;
                 case LayerKind.Vector:
-                    buttonMap.AddRange(AdjustmentLayerAdjustment(layerInfo.Adjustment));
-                    buttonMap.AddRange(new Dictionary<String, String>
+                    encoderMap.AddRange(AdjustmentLayerAdjustment(layerInfo.Adjustment));
+                    encoderMap.AddRange(new Dictionary<String, String>
                     {
                         { "#kind=4&visible=true", "Hide" },
                         { "#kind=4&visible=false", "Show" },
@@ -307,12 +307,12 @@ namespace Zalbevan.PhotoshopUxpPlugin
                     });
                     break;
                 case LayerKind.SmartObject:
-                    buttonMap.AddRange(SmartObjectDetails(layerInfo.SmartObjectDetails));
+                    encoderMap.AddRange(SmartObjectFilterAdjustments(layerInfo.SmartObjectDetails));
                     break;
                 case LayerKind.Group:
                     if(layerInfo.ArtboardEnabled)
                     {
-                        buttonMap.AddRange(new Dictionary<String, String>
+                        encoderMap.AddRange(new Dictionary<String, String>
                         {
                             { $"{HasParameter}#false#vectorMask", "Hide vector mask" },
                             { $"{HasParameter}#true#vectorMask", "Show vector mask" },
@@ -329,7 +329,7 @@ namespace Zalbevan.PhotoshopUxpPlugin
                     if(!layerInfo.HasVectorMask)
                         break;
 
-                    buttonMap.AddRange(new Dictionary<String, String>
+                    encoderMap.AddRange(new Dictionary<String, String>
                     {
                         { $"{HasParameter}#false#groupVectorMask", "Hide vector mask" },
                         { $"{HasParameter}#true#groupVectorMask", "Show vector mask" },
@@ -343,7 +343,7 @@ namespace Zalbevan.PhotoshopUxpPlugin
                     });
                     break;
                 case LayerKind.SolidColor:
-                    buttonMap.AddRange(new Dictionary<String, String>
+                    encoderMap.AddRange(new Dictionary<String, String>
                     {
                         { "#kind=3&fill=1234", "Fill Color Gray" },
                         { "#kind=3&fill=4321", "Fill Color Black" },
@@ -364,15 +364,15 @@ namespace Zalbevan.PhotoshopUxpPlugin
             }
 
             if(layerInfo.HasUserMask)
-                buttonMap.AddRange(UserMaskLayerMaps());
+                encoderMap.AddRange(UserMaskLayerMaps());
 
             if(layerInfo.HasVectorMask)
-                buttonMap.AddRange(VectorMaskLayerMaps());
+                encoderMap.AddRange(VectorMaskLayerMaps());
 
-            return buttonMap;
+            return encoderMap;
         }
 
-        private static Dictionary<String, String> PixellLayerAdjModes() => new Dictionary<String, String>
+        private static Dictionary<String, String> PixelLayerAdjModes() => new Dictionary<String, String>
         {
             { $"{HasParameter}#true#visible", "Visibility (hide)" },
             { $"{HasParameter}#false#visible",  "Visibility (show)" },
@@ -559,11 +559,11 @@ namespace Zalbevan.PhotoshopUxpPlugin
                 { "kind=2&visible=false", "Reverse Gradient" },
                 { "kind=2&visible=true", "Dither colors" },
             };
-            detailsMap.AddRange(details.GradientForm == "customStops" ? CustomStops() : Details(details));
+            detailsMap.AddRange(details.GradientForm == "customStops" ? CustomStops() : GradientStopButtons(details));
             return detailsMap;
         }
 
-        private static Dictionary<String, String> Details(GradientMapAdjustmentDetails details)
+        private static Dictionary<String, String> GradientStopButtons(GradientMapAdjustmentDetails details)
         {
             var detailsMap = new Dictionary<String, String>
             {
@@ -651,7 +651,7 @@ namespace Zalbevan.PhotoshopUxpPlugin
             return detailsMap;
         }
 
-        private static Dictionary<String, String> SmartObjectDetails(SmartObjectDetails details)
+        private static Dictionary<String, String> SmartObjectFilterAdjustments(SmartObjectDetails details)
         {
             var detailsMap = new Dictionary<String, String>();
             for(var i = details.Filters.Length - 1; i >= 0; i--)
@@ -662,12 +662,12 @@ namespace Zalbevan.PhotoshopUxpPlugin
                 detailsMap.Add($"{HasParameter}#{i}#filterPlusMinus", filter.DisplayName.TrimEnd(':'));   //Strip off trailing :
             }
 
-            detailsMap.AddRange(PixellLayerAdjModes());
+            detailsMap.AddRange(PixelLayerAdjModes());
 
             return detailsMap;
         }
 
-        private static Dictionary<String, String> CurvesAdjustmentDetails(CurvesAdjustmentDetails[] details)
+        private static Dictionary<String, String> CurvesButtons(CurvesAdjustmentDetails[] details)
         {
             var curveMap = new Dictionary<String, String>
             {
@@ -770,7 +770,7 @@ namespace Zalbevan.PhotoshopUxpPlugin
             { "#vectorMask&visible=false", "Hide Path" }
         };
 
-        private String GetButtonActionNames(KeyValuePair<String, String> arg) => this.CreateCommandName(arg.Key);
+        private String GetButtonActionName(KeyValuePair<String, String> arg) => this.CreateCommandName(arg.Key);
         #endregion
     }
 }
