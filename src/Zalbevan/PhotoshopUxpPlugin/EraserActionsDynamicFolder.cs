@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// </summary>
 public class EraserActionsDynamicFolder : PluginDynamicFolder
 {
-    private readonly String _selectActiveteToolCommand = "Select and activate eraser tool";
+    private readonly String _selectActivateToolCommand = "Select and activate eraser tool";
     private byte[] _eraserIcon;
     private List<String> _commandsNameList;
 
@@ -55,7 +55,7 @@ public class EraserActionsDynamicFolder : PluginDynamicFolder
         // returned.
         try
         {
-            this.Plugin.RunCommand(this._selectActiveteToolCommand, null);
+            this.Plugin.RunCommand(this._selectActivateToolCommand, null);
         }
         catch (Exception ex)
         {

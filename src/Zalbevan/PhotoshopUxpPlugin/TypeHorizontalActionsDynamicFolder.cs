@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// </summary>
 public class TypeHorizontalActionsDynamicFolder : PluginDynamicFolder
 {
-    private readonly String selectActivateType = "Select and activate Horizontal Type Tool";
+    private readonly String selectActivateTypeCommand = "Select and activate Horizontal Type Tool";
     private byte[] _typeHorizontalIcon;
     private List<String> _commandsNameList;
 
@@ -51,7 +51,7 @@ public class TypeHorizontalActionsDynamicFolder : PluginDynamicFolder
         // A failing command is traced only, keeping the list available.
         try
         {
-            this.Plugin.RunCommand(this.selectActivateType, null);
+            this.Plugin.RunCommand(this.selectActivateTypeCommand, null);
         }
         catch (Exception ex)
         {
