@@ -111,14 +111,10 @@ namespace Zalbevan.PhotoshopUxpPlugin
         {
             #region Events
 
-            /// <summary>
-            /// These events hide the base class's same-named members; the service subscribes to
-            /// these, not to the base ones.
-            /// </summary>
-            public new event EventHandler<UxpMessage> OnMessageReceived;
-            public new event EventHandler OnDisconnected;
-            public new event EventHandler<Exception> OnClientError;
-            public new event EventHandler OnConnected;
+            public event EventHandler<UxpMessage> OnMessageReceived;
+            public event EventHandler OnDisconnected;
+            public event EventHandler<Exception> OnClientError;
+            public event EventHandler OnConnected;
 
             #endregion
 
@@ -127,7 +123,7 @@ namespace Zalbevan.PhotoshopUxpPlugin
             public bool Connected => this.State == WebSocketState.Open;
             public void SendString(string message) => this.Send(message);
 
-            public new void Close() => this.Context.WebSocket.Close();
+            public void Close() => this.Context.WebSocket.Close();
 
             protected override void OnOpen()
             {
